@@ -145,8 +145,8 @@ public sealed class UploadForm : KryptonForm
                                         SetText(Resx.Text_UNBINDINGSERVER);
                                         // set cancel
                                         e.Cancel = true;
-                                        // break out
-                                        break;
+                                        // leave the worker, the session is closed
+                                        return;
                                     }
                                     else
                                     {

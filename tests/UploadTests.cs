@@ -90,4 +90,19 @@ public class UploadTests
 		Assert.DoesNotContain(Resx.Text_UPLOAD.Substring(0, 9), log);
 		Assert.False(File.Exists(Remote("lost.xml")));
 	}
+
+	[Fact]
+	public void CancelledChannelUploadClosesTheSessionOnce()
+	{
+		XMLChannel channel = Channel(Dialogs.Env("FTP_PASSWORD"), "feeds", true);
+		Feed(channel, "cancelled");
+		Feed(channel, "stopped");
+
+		string log = Dialogs.Run(new UploadForm(new LicenseInfo(), Dialogs.ChannelNode(channel), string.Empty), true);
+
+		Assert.Contains(Resx.Text_CANCELED, log);
+		Assert.DoesNotContain(Resx.Text_UPLOAD.Substring(0, 9), log);
+		Assert.Equal(1, Dialogs.Count(log, Resx.Text_UNBIND));
+		Assert.Equal(1, Dialogs.Count(log, Resx.Text_UNBINDINGSERVER));
+	}
 }
