@@ -38,8 +38,6 @@ class Handler(BaseHTTPRequestHandler):
             return self.error("InvalidClientTokenId", "The AWS Access Key Id you provided does not exist in our records.")
         if not hmac.compare_digest(signature, base64.b64encode(digest).decode()):
             return self.error("SignatureDoesNotMatch", "The request signature we calculated does not match the signature you provided.")
-        if params.get("Operation") != "ItemSearch":
-            return self.error("AWS.InvalidOperationParameter", "The Operation parameter is invalid.", 400)
         keywords, index, tag = params.get("Keywords", ""), params.get("SearchIndex", ""), params.get("AssociateTag", "")
         items = []
         for n in range(1, 4):
@@ -56,8 +54,8 @@ class Handler(BaseHTTPRequestHandler):
         self.answer(200, f'<ItemSearchResponse xmlns="{NAMESPACE}"><Items><Request><IsValid>True</IsValid></Request>'
                          f"<TotalResults>{len(items)}</TotalResults>{''.join(items)}</Items></ItemSearchResponse>")
 
-    def error(self, code, message, status=403):
-        self.answer(status, '<ItemSearchErrorResponse xmlns="http://ecs.amazonaws.com/doc/2011-08-01/">'
+    def error(self, code, message):
+        self.answer(403, '<ItemSearchErrorResponse xmlns="http://ecs.amazonaws.com/doc/2011-08-01/">'
                             f"<Error><Code>{code}</Code><Message>{escape(message)}</Message></Error></ItemSearchErrorResponse>")
 
     def answer(self, status, body):
