@@ -26,7 +26,7 @@ public sealed class ChannelStore
 			Directory.CreateDirectory(m_RequiredPath);
 		}
 		
-		if (File.Exists(m_XMLFileTemplate))
+		if (File.Exists(m_XMLFileTemplate) && !File.Exists(m_XMLFile))
 		{
 			File.Copy(m_XMLFileTemplate, m_XMLFile);
 		}
@@ -47,8 +47,14 @@ public sealed class ChannelStore
 	{
 		XmlSerializer xs = new XmlSerializer(typeof(XMLChannelCollection));
 		TextReader tr = new StreamReader(m_XMLFile);
-		m_settings = (XMLChannelCollection)xs.Deserialize(tr);
-		tr.Close();
+		try
+		{
+			m_settings = (XMLChannelCollection)xs.Deserialize(tr);
+		}
+		finally
+		{
+			tr.Close();
+		}
 	}
 
 	public void Save()

@@ -17,6 +17,7 @@ public sealed class KryptonPropertyGrid : PropertyGrid
         this.SetStyle(ControlStyles.UserPaint, true);
         this.SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
         this.UpdateStyles();
+        m_Palette                             = KryptonManager.CurrentGlobalPalette;
         if (m_Palette != null)
         {
             m_Palette.PalettePaint    += new EventHandler<PaletteLayoutEventArgs>(OnPalettePaint);
@@ -24,7 +25,6 @@ public sealed class KryptonPropertyGrid : PropertyGrid
         // A static event keeps a reference to this grid; Dispose must remove the handler so the
         // grid can be collected.
         KryptonManager.GlobalPaletteChanged   += new System.EventHandler(OnGlobalPaletteChange);
-        m_Palette                             = KryptonManager.CurrentGlobalPalette;
         // UpdateControls needs a non-null global palette whose ColorTable is a
         // ProfessionalColorTable; the cast throws otherwise.
         UpdateControls();

@@ -25,11 +25,10 @@ public sealed class SettingsEditor
     public sealed class ChannelSettings
     {
         /// <summary>
-        /// Static field, so every ChannelSettings instance reads and writes the same channel, and
-        /// LoadChannel replaces it for all of them. The initial XMLChannel is used only until
-        /// LoadChannel runs.
+        /// Each ChannelSettings instance reads and writes its own channel, which LoadChannel
+        /// replaces. The initial XMLChannel is used only until LoadChannel runs.
         /// </summary>
-        private static XMLChannel channel = new XMLChannel();
+        private XMLChannel channel = new XMLChannel();
 
         /// <summary>
         /// DefaultValue does not set the value. It only lets the grid show non-default values in

@@ -200,6 +200,9 @@ public sealed class UploadForm : KryptonForm
             {
                 // notification
                 SetText(string.Format(Resx.Text_ERRORCONNECTION, e.Error.Message));
+                // the worker stopped before its teardown
+                this.m_Main.FtpDisconnect();
+                this.m_Main.FtpCloseSession();
             }
             // set button close text
             this.m_btnCancel.Text   = Resx.Text_CLOSE;

@@ -48,7 +48,10 @@ public class MainFormTests
 		form.Close();
 		Assert.Contains("<Title>Shoes</Title>", File.ReadAllText(History));
 
-		form = new MainForm();
+		// a template beside the saved channels keeps them, and the start still works
+		string template = UtilMethods.GetProjectFolder() + @"\History.template.xml";
+		File.WriteAllText(template, "<Channels />");
+		try { form = new MainForm(); } finally { File.Delete(template); }
 		form.Show();
 		TreeNode channel = Tree(form).Nodes.Cast<TreeNode>().Single();
 		Assert.Equal("Shop", channel.Text);

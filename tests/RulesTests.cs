@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Linq;
+using System.Windows.Forms;
 using RSSWinApp;
 using Xunit;
 
@@ -66,8 +67,9 @@ public class RulesTests
 	public void SecretsAreKeptEncodedAndShownDecoded()
 	{
 		XMLChannel channel = new XMLChannel();
-		new SettingsEditor(channel);
-		SettingsEditor.ChannelSettings settings = new SettingsEditor.ChannelSettings();
+		PropertyGrid grid = new PropertyGrid();
+		new SettingsEditor(channel).BindToGrid(grid);
+		SettingsEditor.ChannelSettings settings = (SettingsEditor.ChannelSettings)grid.SelectedObject;
 		settings.SecretId = "s3cret key/+";
 		settings.Password = "";
 		Assert.NotEqual("s3cret key/+", channel.SecretId);
