@@ -9,7 +9,7 @@ sealed partial class LicenseForm
 	private System.Windows.Forms.Label lblDescription1;
 	private System.Windows.Forms.Label lblCaption;
 	private ComponentFactory.Krypton.Toolkit.KryptonTextBox txtLID;
-	private ComponentFactory.Krypton.Toolkit.KryptonButton btnDelete;
+	private ComponentFactory.Krypton.Toolkit.KryptonButton btnClose;
 	private ComponentFactory.Krypton.Toolkit.KryptonButton btnSave;
 	private ComponentFactory.Krypton.Toolkit.KryptonButton btnCopy;
 	private LicenseInfo dataInfo;

@@ -35,7 +35,7 @@ public sealed partial class LicenseForm : KryptonForm
 		this.lblDescription1 = new System.Windows.Forms.Label();
 		this.lblCaption = new System.Windows.Forms.Label();
 		this.txtLID = new ComponentFactory.Krypton.Toolkit.KryptonTextBox();
-		this.btnDelete = new ComponentFactory.Krypton.Toolkit.KryptonButton();
+		this.btnClose = new ComponentFactory.Krypton.Toolkit.KryptonButton();
 		this.btnSave = new ComponentFactory.Krypton.Toolkit.KryptonButton();
 		this.btnCopy = new ComponentFactory.Krypton.Toolkit.KryptonButton();
 		((System.ComponentModel.ISupportInitialize)(this.picLogo)).BeginInit();
@@ -117,22 +117,22 @@ public sealed partial class LicenseForm : KryptonForm
 		this.txtLID.Text = "License ID";
 		this.txtLID.Visible = false;
 		// 
-		// btnDelete
+		// btnClose
 		// 
-		this.btnDelete.ButtonStyle = ComponentFactory.Krypton.Toolkit.ButtonStyle.Standalone;
-		this.btnDelete.Location = new System.Drawing.Point(344, 180);
-		this.btnDelete.Name = "btnDelete";
-		this.btnDelete.PaletteMode = ComponentFactory.Krypton.Toolkit.PaletteMode.Global;
-        this.btnDelete.Size = new System.Drawing.Size(78, 25);
-        this.btnDelete.TabIndex = 9;
-        this.btnDelete.Text = "Close";
-        this.btnDelete.Values.ExtraText = string.Empty;
-        this.btnDelete.Values.Image = null;
-        this.btnDelete.Values.ImageStates.ImageCheckedNormal = null;
-        this.btnDelete.Values.ImageStates.ImageCheckedPressed = null;
-        this.btnDelete.Values.ImageStates.ImageCheckedTracking = null;
-        this.btnDelete.Values.Text = "Close";
-        this.btnDelete.Click += new System.EventHandler(this.btnDelete_Click);
+		this.btnClose.ButtonStyle = ComponentFactory.Krypton.Toolkit.ButtonStyle.Standalone;
+		this.btnClose.Location = new System.Drawing.Point(344, 180);
+		this.btnClose.Name = "btnClose";
+		this.btnClose.PaletteMode = ComponentFactory.Krypton.Toolkit.PaletteMode.Global;
+        this.btnClose.Size = new System.Drawing.Size(78, 25);
+        this.btnClose.TabIndex = 9;
+        this.btnClose.Text = "Close";
+        this.btnClose.Values.ExtraText = string.Empty;
+        this.btnClose.Values.Image = null;
+        this.btnClose.Values.ImageStates.ImageCheckedNormal = null;
+        this.btnClose.Values.ImageStates.ImageCheckedPressed = null;
+        this.btnClose.Values.ImageStates.ImageCheckedTracking = null;
+        this.btnClose.Values.Text = "Close";
+        this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
 		// 
 		// btnSave
 		// 
@@ -181,7 +181,7 @@ public sealed partial class LicenseForm : KryptonForm
 		this.Controls.Add(this.lblDescription1);
 		this.Controls.Add(this.lblCaption);
 		this.Controls.Add(this.txtLID);
-		this.Controls.Add(this.btnDelete);
+		this.Controls.Add(this.btnClose);
 		this.Controls.Add(this.btnSave);
 		this.Controls.Add(this.btnCopy);
 		this.Controls.Add(this.picLogo);
@@ -224,7 +224,7 @@ public sealed partial class LicenseForm : KryptonForm
         // Passing true keeps the text on the clipboard after the application exits.
         System.Windows.Forms.Clipboard.SetDataObject(lblMID.Text, true);
     }
-    private void btnDelete_Click(object sender, System.EventArgs e)
+    private void btnClose_Click(object sender, System.EventArgs e)
     {
         this.Close();
     }

@@ -52,11 +52,11 @@ public sealed class MainForm : KryptonForm
         this.m_toolStrip.Items.Add(new ToolStripSeparator());
         this.m_toolStrip.Items.Add("Update", null, this.OnUpdate);
         this.m_toolStrip.Items.Add("Upload", null, this.OnUpload);
-        this.m_toolStrip.Items.Add("Register", StronglyTypedResources.GetFirstBitmap(), this.OnRegister);
+        this.m_toolStrip.Items.Add("Register", StronglyTypedResources.GetLockSmallBitmap(), this.OnRegister);
         this.m_toolStrip.Name                       = "m_toolStrip";
         // m_picLogo
         this.m_picLogo.Dock                         = System.Windows.Forms.DockStyle.Top;
-        this.m_picLogo.Image                        = StronglyTypedResources.GetSecondBitmap();
+        this.m_picLogo.Image                        = StronglyTypedResources.GetRSSWinBitmap();
         this.m_picLogo.Name                         = "m_picLogo";
         this.m_picLogo.Size                         = new System.Drawing.Size(640, 48);
         this.m_picLogo.SizeMode                     = System.Windows.Forms.PictureBoxSizeMode.CenterImage;

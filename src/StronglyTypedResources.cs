@@ -43,7 +43,7 @@ internal sealed class StronglyTypedResources {
     /// <summary>
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
-    internal static global::System.Drawing.Bitmap GetFirstBitmap() {
+    internal static global::System.Drawing.Bitmap GetLockSmallBitmap() {
         // Returns null if "locksmall" is absent; a resource of another type makes the cast throw.
         object obj = GetResourceManager().GetObject("locksmall", resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
@@ -52,7 +52,7 @@ internal sealed class StronglyTypedResources {
     /// <summary>
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
-    internal static global::System.Drawing.Bitmap GetSecondBitmap() {
+    internal static global::System.Drawing.Bitmap GetRSSWinBitmap() {
         // Returns null if "RSSWin" is absent; a resource of another type makes the cast throw.
         object obj = GetResourceManager().GetObject("RSSWin", resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
