@@ -302,12 +302,12 @@ public sealed class FeedSettingsHost
 
 			public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
 			{
-				ServiceCatalog sm = new ServiceCatalog();
+				ServiceCatalog catalog = new ServiceCatalog();
 				System.Collections.ArrayList searchIndexCollection = new System.Collections.ArrayList();
 
-				for (int i = 0; i < sm.GetServices().Services.Length; i++)
+				for (int i = 0; i < catalog.GetServices().Services.Length; i++)
 				{
-					Service service = (Service)sm.GetServices().Services[i];
+					Service service = catalog.GetServices().Services[i];
 					if (service.Locale.CompareTo(m_XMLFeed.Locale) == 0)
 					{
 						foreach (string searchIndex in service.SearchIndexes)
@@ -341,11 +341,11 @@ public sealed class FeedSettingsHost
 
 			public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
 			{
-				ServiceCatalog sm = new ServiceCatalog();
+				ServiceCatalog catalog = new ServiceCatalog();
 				System.Collections.ArrayList localeCollection = new System.Collections.ArrayList();
-				for (int i = 0; i < sm.GetServices().Services.Length; i++)
+				for (int i = 0; i < catalog.GetServices().Services.Length; i++)
 				{
-					Service service = (Service)sm.GetServices().Services[i];
+					Service service = catalog.GetServices().Services[i];
 					localeCollection.Add(service.Locale);
 				}
 				return new StandardValuesCollection(localeCollection.ToArray());
@@ -372,12 +372,12 @@ public sealed class FeedSettingsHost
 
 			public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
 			{
-				ServiceCatalog sm = new ServiceCatalog();
+				ServiceCatalog catalog = new ServiceCatalog();
 				System.Collections.ArrayList searchIndexCollection = new System.Collections.ArrayList();
 
-				for (int i = 0; i < sm.GetServices().Services.Length; i++)
+				for (int i = 0; i < catalog.GetServices().Services.Length; i++)
 				{
-					Service service = (Service)sm.GetServices().Services[i];
+					Service service = catalog.GetServices().Services[i];
 					if (service.Locale.CompareTo(m_XMLFeed.Locale) == 0)
 					{
 						foreach (string searchIndex in service.SearchIndexes)

@@ -219,7 +219,7 @@ public sealed class SettingsEditor
                 // gives an empty list.
                 foreach (Service service in new ServiceCatalog().GetServices().Services)
                     names.Add(service.Locale);
-                return new StandardValuesCollection((ICollection) names.ToArray());
+                return new StandardValuesCollection(names.ToArray());
             }
 
             #endregion

@@ -27,8 +27,7 @@ namespace RSSWinApp
 		/// </summary>
 		public void RemoveAt(int Index)
 		{
-			ArrayList col = m_Collection;
-			XMLChannel ch = (XMLChannel)col[Index];
+			XMLChannel ch = (XMLChannel)m_Collection[Index];
 			foreach (XMLFeed feed in ch.Feeds.Items)
 			{
 				string filePath = EncodingHelper.GetExecutableDirectory() + @"\EvriRa Feed Manager\" + feed.Guid + ".xml";

@@ -31,8 +31,7 @@ namespace RSSWinApp
         /// </summary>
         public void RemoveAt(int Index)
         {
-            ArrayList Feeds = m_Collection;
-            XMLFeed o = (XMLFeed)Feeds[Index];
+            XMLFeed o = (XMLFeed)m_Collection[Index];
             string FileName = UtilMethods.GetProjectFolder() + @"\" + o.Guid + @".xml";
             if (System.IO.File.Exists(FileName)) System.IO.File.Delete(FileName);
             m_Collection.RemoveAt(Index);
@@ -58,9 +57,8 @@ namespace RSSWinApp
             {
                 // A null assignment keeps the current list rather than clearing it.
                 if (value == null) return;
-                XMLFeed[] Feeds = (XMLFeed[])value;
                 m_Collection.Clear();
-                foreach (XMLFeed o in Feeds) m_Collection.Add(o);
+                foreach (XMLFeed o in value) m_Collection.Add(o);
             }
             get
             {
